@@ -163,6 +163,9 @@ public class EnemyController : MonoBehaviour
                     {
                         agent.isStopped = false;
                     }
+
+                    Transform[] points = LevelManager.instance.patrolPoints;
+                    agent.SetDestination(points[Random.Range(0, points.Length)].position);
                 }
             }
         }

@@ -152,6 +152,17 @@ public class LevelManager : MonoBehaviour
 
     private void EnemyDistanceHandler()
     {
+        // At most every 0.25 s; effectWeight runs from 1 at the creature to 0 at
+        // enemyEffectDistance and beyond.
+        if (!checkDistanceTrigger)
+        {
+            checkDistanceTrigger = true;
+            StartCoroutine(CheckDistanceTimer());
+
+            curAyuwokiDistance = Vector3.Distance(PlayerController.instance.transform.position, EnemyController.instance.transform.position);
+            effectWeight = Mathf.Clamp(curAyuwokiDistance.Remap(0f, enemyEffectDistance, 1f, 0f), 0f, 1f);
+            ayuwokiPost.weight = effectWeight;
+        }
     }
 
     private IEnumerator CheckDistanceTimer()

@@ -18,8 +18,8 @@ public class MenuManager : MonoBehaviour
     public GameObject blackScreen;
 
     /// <summary>
-    /// Runs on every menu load, but sets defaults only while FirstTimePlaying is 0; nothing shown
-    /// here sets that key, so the defaults are written each time.
+    /// Runs on every menu load, but sets defaults only while FirstTimePlaying is 0, which is set
+    /// once they are written, so later visits keep the player's settings.
     /// </summary>
     void Awake()
     {
@@ -37,6 +37,7 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetFloat("MouseSensitivity", 2.3f);
             // Defaults are written before UpdateSliderValues so the sliders show them right away.
             PlayerPrefs.SetInt("GraphicsQuality", 3);
+            PlayerPrefs.SetInt("FirstTimePlaying", 1);
         }
 
         UpdateSliderValues();

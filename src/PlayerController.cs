@@ -396,6 +396,10 @@ public class PlayerController : MonoBehaviour {
     {
         float curDistanceFromPlayer = LevelManager.instance.curAyuwokiDistance;
         float maxHearingDistance = LevelManager.instance.enemyHearingDistance;
+        if (curDistanceFromPlayer < maxHearingDistance)
+        {
+            EnemyController.instance.ChasePoint(transform.position);
+        }
     }
 
     public void OnRun()
