@@ -77,7 +77,7 @@ public static class Program
         Engine.Run(10f);
     }
 
-    static void Press(KeyCode key)
+    public static void Press(KeyCode key)
     {
         Input.Hold(key, true);
         Engine.Frame();
@@ -85,13 +85,13 @@ public static class Program
         Engine.Frame();
     }
 
-    static void Tap()
+    public static void Tap()
     {
         PlayerController.instance.OnTapBut();
         Engine.Frame();
     }
 
-    static void Walk(float horizontal, float vertical, float seconds)
+    public static void Walk(float horizontal, float vertical, float seconds)
     {
         Input.SetAxis("Horizontal", horizontal);
         Input.SetAxis("Vertical", vertical);

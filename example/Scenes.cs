@@ -244,7 +244,7 @@ public static class Scenes
         ForStepJackon steps = jackson.AddComponent<ForStepJackon>();
         steps._audioSource = jackson.AddComponent<AudioSource>();
         steps.MyAnimator = jackson.AddComponent<Animator>();
-        steps.StepDelay = 0.5f;
+        steps.StepDelay = 0.8f;
         steps.SoundAndTag = new[]
         {
             new ForStepJackon.clips { NameTag = "Wood", soud_clips = Clips("JacksonStepWood") },

@@ -268,6 +268,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            frameCount++;
             if (nextScene != null) Load();
             List<MonoBehaviour> ready = pending.Where(m => m.gameObject.activeInHierarchy).ToList();
             pending.RemoveAll(ready.Contains);
@@ -278,7 +279,6 @@ namespace UnityEngine
                 if (Send(m, "Start") is IEnumerator routine) m.StartCoroutine(routine);
             }
 
-            frameCount++;
             Time.unscaledDeltaTime = Step;
             Time.deltaTime = Step * Time.timeScale;
             if (Time.timeScale > 0)

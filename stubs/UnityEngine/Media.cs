@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: animation, sound, rendering, video and UI, as plain state;
 // what a player would see or hear is printed.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine
@@ -58,7 +59,8 @@ namespace UnityEngine
         }
 
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale) => Debug.Log("Sound: " + clip?.name);
+        public void PlayOneShot(AudioClip clip, float volumeScale) =>
+            Debug.Log("Sound: " + clip?.name + (volumeScale != 1 ? " at " + volumeScale.ToString("0.###", CultureInfo.InvariantCulture) : ""));
     }
 
     public static class AudioListener
