@@ -64,7 +64,7 @@ public static class Scenes
         return g;
     }
 
-    static GameObject Cam(string name) => Make(name).AddComponent<Camera>().gameObject;
+    static GameObject Cam(string name) => Make(name, active: false).AddComponent<Camera>().gameObject;
 
     static Text Label(string name, bool active = true) => Make(name, default, null, "Untagged", 0, active).AddComponent<Text>();
 

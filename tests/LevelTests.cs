@@ -44,7 +44,9 @@ public class LevelTests : SceneTest
         Assert.True(LevelManager.instance.gameStarted);
         Assert.False(player.canDrive);
         Assert.True(player.ImageBlack2.activeSelf);
-        Engine.Run(8.1f);
+        Engine.Run(7.9f);
+        Assert.False(player.canDrive);
+        Engine.Run(0.2f);
         Assert.Equal(0, UIManager.instance.fadeImage.color.a);
         Assert.True(player.canDrive);
         Assert.False(player.ImageBlack2.activeSelf);
@@ -118,6 +120,7 @@ public class LevelTests : SceneTest
     public void LightKeyAndButtonToggleTheCurrentLight()
     {
         PlayerController player = InControl();
+        Assert.True(player.flashlight.activeSelf);
         Program.Press(KeyCode.F);
         Assert.False(player.flashlight.activeSelf);
         Assert.Contains("Sound: LightSwitch at 0.77", Output);
@@ -362,7 +365,8 @@ public class LevelTests : SceneTest
         Creature.Eat();
         Assert.Contains("Sound: Scream at 1.5", Output);
         Assert.Contains("Sound: Eat at 1.2", Output);
-        Assert.Contains("Sound: Heehee", Output);
+        Assert.Contains("Sound: HeeheeA", Output);
+        Assert.Contains("Sound: HeeheeB", Output);
     }
 
     [Fact]
@@ -422,14 +426,14 @@ public class LevelTests : SceneTest
         FlickeringLight flicker = Find<FlickeringLight>();
         bool last = flicker.lightOn.activeSelf;
         int toggles = 0;
-        for (int i = 0; i < 60; i++)
+        for (int i = 0; i < 120; i++)
         {
             Engine.Frame();
             Assert.NotEqual(flicker.lightOn.activeSelf, flicker.lightOff.activeSelf);
             if (flicker.lightOn.activeSelf != last) toggles++;
             last = flicker.lightOn.activeSelf;
         }
-        Assert.True(toggles >= 4);
+        Assert.True(toggles >= 8);
     }
 
     [Fact]
