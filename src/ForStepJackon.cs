@@ -38,9 +38,10 @@ public class ForStepJackon : MonoBehaviour
                     tm += Time.deltaTime;
                     if (tm >= StepDelay)
                     {
-                        // Assumes the hit object has a MeshRenderer with at least one material;
-                        // surfaces without a texture stay silent but still reset the timer.
-                        if (hit.collider.gameObject.GetComponent<MeshRenderer>().materials[0].mainTexture != null)
+                        // Surfaces without a MeshRenderer or a texture stay silent but still
+                        // reset the timer.
+                        MeshRenderer surface = hit.collider.gameObject.GetComponent<MeshRenderer>();
+                        if (surface != null && surface.materials[0].mainTexture != null)
                         {                            
                             OnPlayStepSound(hit.collider.tag);
                         }

@@ -63,8 +63,8 @@ public class PlayerMotor : MonoBehaviour {
 
     public static void MovePlayer(Transform rb, float speed, Vector3 _inpMov)
     {
-        rb.transform.position += rb.transform.forward * _inpMov.z * Time.deltaTime;
-        rb.transform.position += rb.transform.right * _inpMov.x * Time.deltaTime;
+        rb.transform.position += rb.transform.forward * speed * _inpMov.z * Time.deltaTime;
+        rb.transform.position += rb.transform.right * speed * _inpMov.x * Time.deltaTime;
     }
 
     /// <summary>

@@ -83,6 +83,9 @@ public class LevelTests : SceneTest
         Engine.Frame();
         Assert.Equal(State.Idle, player.playerState);
         Assert.False(player.animationCam.IsPlaying("Cam2Walk"));
+        z = body.position.z;
+        PlayerMotor.MovePlayer(body, 4, Vector3.forward);
+        Assert.Equal(4 * Time.deltaTime, body.position.z - z, 3);
     }
 
     [Fact]
@@ -229,6 +232,9 @@ public class LevelTests : SceneTest
         Assert.Matches("Sound: StepCarpet. at 0.231", Output);
         Engine.Run(1);
         Assert.Matches("Sound: JacksonStep(Wood|Carpet)", Output);
+        foreach (string floor in new[] { "FloorWood", "FloorCarpet" })
+            UnityEngine.Object.Destroy(GameObject.Find(floor).GetComponent<MeshRenderer>());
+        Engine.Run(1);
     }
 
     [Fact]
