@@ -24,9 +24,8 @@ public class GetInfoScene : MonoBehaviour
         if (seconds >= 60)
         {
             minutes += 1;
-            // Resetting to 0 drops the fraction past 60 each minute, so the total slowly
-            // undercounts.
-            seconds = 0;
+            // The fraction past 60 is carried into the next minute.
+            seconds -= 60;
 
             if (minutes >= 60)
             {

@@ -37,14 +37,14 @@ public class MenuLoadInfo : MonoBehaviour
                 minut = "" + PlayerPrefs.GetInt("Min" + (i + 1));
             }
 
-            // Convert.ToInt32 rounds the float seconds, so 59.6 s shows as 60.
-            if (System.Convert.ToInt32(PlayerPrefs.GetFloat("Sec" + (i + 1))) < 10)
+            // The float seconds are truncated, so 59.6 s shows as 59.
+            if ((int)PlayerPrefs.GetFloat("Sec" + (i + 1)) < 10)
             {
-                seconds = "0" + System.Convert.ToInt32(PlayerPrefs.GetFloat("Sec" + (i + 1)));
+                seconds = "0" + (int)PlayerPrefs.GetFloat("Sec" + (i + 1));
             }
             else
             {
-                seconds = "" + System.Convert.ToInt32(PlayerPrefs.GetFloat("Sec" + (i + 1)));
+                seconds = "" + (int)PlayerPrefs.GetFloat("Sec" + (i + 1));
             }
 
             TextTimers[i].text = "TIME: " + hour + ":" + minut + ":" + seconds;

@@ -186,7 +186,7 @@ public class PlayerController : MonoBehaviour {
                 // current distance to _AI_Jackson.
                 _AI_Jackson.AddPointSoundMelee(Vector3.Distance(transform.position,
                 _AI_Jackson.gameObject.transform.position), transform.position);
-                Lampa.SetActive(true);
+                Lampa.SetActive(flashlightOn);
                 flashlight.SetActive(false);
                 TableLamp.SetActive(false);
                 TableFlash.SetActive(true);
@@ -204,7 +204,7 @@ public class PlayerController : MonoBehaviour {
                 _AI_Jackson.AddPointSoundMelee(Vector3.Distance(transform.position,
                 _AI_Jackson.gameObject.transform.position), transform.position);
                 Lampa.SetActive(false);
-                flashlight.SetActive(true);
+                flashlight.SetActive(flashlightOn);
                 TableLamp.SetActive(true);
                 TableFlash.SetActive(false);
                 typeLight = TypeL.flash;
@@ -368,6 +368,11 @@ public class PlayerController : MonoBehaviour {
                 // a later target.
                 OnTap = false;
             }
+        }
+        else
+        {
+            // A tap while the ray hits nothing is dropped too.
+            OnTap = false;
         }
     }
 

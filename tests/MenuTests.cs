@@ -116,13 +116,13 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void LevelStatsPadOnlyBelowTenAndRoundTheSeconds()
+    public void LevelStatsPadOnlyBelowTenAndShowWholeSeconds()
     {
         PlayerPrefs.SetInt("Hour1", 12);
         PlayerPrefs.SetInt("Min1", 10);
         PlayerPrefs.SetFloat("Sec1", 59.6f);
         Load("Menu");
-        Assert.Equal("TIME: 12:10:60", Label("Level1Time"));
+        Assert.Equal("TIME: 12:10:59", Label("Level1Time"));
         Assert.Equal("NOT COMPILETED", Label("Level1End"));
     }
 
