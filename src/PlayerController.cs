@@ -230,7 +230,7 @@ public class PlayerController : MonoBehaviour {
             {
 
                 // Every collider tagged Door is expected to carry a DoorController.
-                DoorController _isLocked = raycastHit.collider.gameObject.GetComponent<DoorController>();
+                DoorController door = raycastHit.collider.gameObject.GetComponent<DoorController>();
 
               
                 // Doors are the only target that also accepts the E key; the other targets react
@@ -247,28 +247,28 @@ public class PlayerController : MonoBehaviour {
                     _AI_Jackson.gameObject.transform.position), transform.position);
                     OnTap = false;
 
-                    if (_isLocked.isLocked == true)
+                    if (door.isLocked == true)
                     {
                         // NumKey 0 opens only with KEY1 and NumKey 1 only with KEY2; each key is
                         // consumed when used.
                         if (ThisNumKey1 == 1|| ThisNumKey2 == 1)
                         {
-                            if (_isLocked.NumKey == 0 && ThisNumKey1 == 1)
+                            if (door.NumKey == 0 && ThisNumKey1 == 1)
                             {
                                 _AI_Jackson.statePerson = AI_Jackson.StatePerson.Ozchid;
                                 // Opening the first locked door moves _AI_Jackson to PosDoorJack
                                 // and switches its state.
                                 _AI_Jackson.transform.position = PosDoorJack.transform.position;
 
-                                _isLocked.isLocked = false;
-                                _isLocked.Action();
+                                door.isLocked = false;
+                                door.Action();
                                 ThisNumKey1 = 0;
                             }
 
-                            if (_isLocked.NumKey == 1 && ThisNumKey2 == 1)
+                            if (door.NumKey == 1 && ThisNumKey2 == 1)
                             {
-                                _isLocked.isLocked = false;
-                                _isLocked.Action();
+                                door.isLocked = false;
+                                door.Action();
                                 // The door opened with KEY2 ends the game: movement stops and
                                 // EndTimer returns to the menu.
                                 LevelManager.instance.EndGame();
@@ -281,7 +281,7 @@ public class PlayerController : MonoBehaviour {
                         }
                         else
                         {
-                            SoundManager.instance.PlaySfx(_isLocked.audioSource, 2, 0.6f);
+                            SoundManager.instance.PlaySfx(door.audioSource, 2, 0.6f);
                             // Only "es" gets the Spanish text; any other language value falls back
                             // to English.
                             if (UIManager.language == "es")
@@ -298,7 +298,7 @@ public class PlayerController : MonoBehaviour {
                     }
                     else
                     {
-                        _isLocked.Action();
+                        door.Action();
                         CallAyuwoki();
                         return;
                     }
@@ -386,7 +386,7 @@ public class PlayerController : MonoBehaviour {
         // falls faster than gravity alone.
         if(!isGrounded)
         {
-            rb.AddForce(Vector2.down * rb.mass * Time.deltaTime * 2f, ForceMode.Impulse);
+            rb.AddForce(Vector3.down * rb.mass * Time.deltaTime * 2f, ForceMode.Impulse);
         }
         // Anything below y = 0 is snapped back to y = 0.1 so the player cannot fall out of the
         // level.
@@ -503,19 +503,19 @@ public class PlayerController : MonoBehaviour {
     /// Moves by transform, not physics, along the player's facing; joystick input is used unless
     /// the keyboard flag is set.
     /// </summary>
-    public static void MovePlayer(Transform rb, float speed, Vector3 _inpMov)
+    public static void MovePlayer(Transform t, float speed, Vector3 moveInput)
     {
 
         if (!isKeyboard)
         {
-            rb.transform.position += rb.transform.forward * speed * _inpMov.z * Time.deltaTime;
-            rb.transform.position += rb.transform.right * speed * _inpMov.x * Time.deltaTime;
+            t.position += t.forward * speed * moveInput.z * Time.deltaTime;
+            t.position += t.right * speed * moveInput.x * Time.deltaTime;
         }
         else
         {
 
-            rb.transform.position += rb.transform.forward * speed * Input.GetAxis("Vertical") * Time.deltaTime;
-            rb.transform.position += rb.transform.right * speed * Input.GetAxis("Horizontal") * Time.deltaTime;
+            t.position += t.forward * speed * Input.GetAxis("Vertical") * Time.deltaTime;
+            t.position += t.right * speed * Input.GetAxis("Horizontal") * Time.deltaTime;
         }
     }
     IEnumerator AyuwokiCallTimer()
@@ -604,7 +604,7 @@ public class PlayerController : MonoBehaviour {
 
             // VelocityChange ignores mass, adding jumpForce * 2 (4 by default) upward velocity at
             // once.
-            rb.AddForce(Vector2.up * jumpForce * 2f, ForceMode.VelocityChange);
+            rb.AddForce(Vector3.up * jumpForce * 2f, ForceMode.VelocityChange);
             IsJump = false;
         }
     }

@@ -61,10 +61,10 @@ public class PlayerMotor : MonoBehaviour {
         }
     }
 
-    public static void MovePlayer(Transform rb, float speed, Vector3 _inpMov)
+    public static void MovePlayer(Transform t, float speed, Vector3 moveInput)
     {
-        rb.transform.position += rb.transform.forward * speed * _inpMov.z * Time.deltaTime;
-        rb.transform.position += rb.transform.right * speed * _inpMov.x * Time.deltaTime;
+        t.position += t.forward * speed * moveInput.z * Time.deltaTime;
+        t.position += t.right * speed * moveInput.x * Time.deltaTime;
     }
 
     /// <summary>
