@@ -293,9 +293,9 @@ public class EnemyController : MonoBehaviour
                                 {
                                     // Adds one to this level's attempt count under "Coun" +
                                     // NumScene; MenuLoadInfo shows it as ATTEMPTS.
-                                    int Counter = PlayerPrefs.GetInt("Coun" + NumScene);
-                                    Counter++;
-                                    PlayerPrefs.SetInt("Coun" + NumScene, Counter);
+                                    int attempts = PlayerPrefs.GetInt("Coun" + NumScene);
+                                    attempts++;
+                                    PlayerPrefs.SetInt("Coun" + NumScene, attempts);
                                     getInfoScene.OnSaveTime();
 
                                     // The mouse-look scripts are removed from the player and from
