@@ -12,7 +12,7 @@ public class ForStepJackon : MonoBehaviour
         public AudioClip[] soud_clips;
     }
     public float StepDelay;
-    private float tm;
+    private float stepTimer;
 
     public clips[] SoundAndTag;
     // Use this for initialization
@@ -35,8 +35,8 @@ public class ForStepJackon : MonoBehaviour
             if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 1, transform.position.z + 0.5f), Vector3.down, out hit))
                 if (hit.collider != null)
                 {
-                    tm += Time.deltaTime;
-                    if (tm >= StepDelay)
+                    stepTimer += Time.deltaTime;
+                    if (stepTimer >= StepDelay)
                     {
                         // Surfaces without a MeshRenderer or a texture stay silent but still
                         // reset the timer.
@@ -45,21 +45,21 @@ public class ForStepJackon : MonoBehaviour
                         {                            
                             OnPlayStepSound(hit.collider.tag);
                         }
-                        tm = 0;
+                        stepTimer = 0;
                     }
                 }         
         }
    
     }
 
-    public void OnPlayStepSound(string nam)
+    public void OnPlayStepSound(string surfaceTag)
     {
-        if (nam != "")
+        if (surfaceTag != "")
         {
             // The first entry with a matching tag wins; tags without an entry make no sound.
             for (int i = 0; i < SoundAndTag.Length; i++)
             {
-                if (nam == SoundAndTag[i].NameTag)
+                if (surfaceTag == SoundAndTag[i].NameTag)
                 {
                     // Random.Range with int bounds excludes the upper bound, so any clip can be
                     // picked; an empty clip array would throw.
