@@ -13,8 +13,7 @@ public class MenuLoadInfo : MonoBehaviour
         // TextEndGame must be at least as long as TextTimers.
         for (int i = 0; i < TextTimers.Length; i++)
         {
-            int sec = System.Convert.ToInt32(PlayerPrefs.GetFloat("Tim" + (i + 1)));
-            string minut;
+            string minutes;
             string hour;
             string seconds;
             // Pads with a zero so that, for example, 5 becomes "05". Three-digit hours are shown
@@ -30,11 +29,11 @@ public class MenuLoadInfo : MonoBehaviour
 
             if (PlayerPrefs.GetInt("Min" + (i + 1)) < 10)
             {
-                minut = "0" + PlayerPrefs.GetInt("Min" + (i + 1));
+                minutes = "0" + PlayerPrefs.GetInt("Min" + (i + 1));
             }
             else
             {
-                minut = "" + PlayerPrefs.GetInt("Min" + (i + 1));
+                minutes = "" + PlayerPrefs.GetInt("Min" + (i + 1));
             }
 
             // The float seconds are truncated, so 59.6 s shows as 59.
@@ -47,7 +46,7 @@ public class MenuLoadInfo : MonoBehaviour
                 seconds = "" + (int)PlayerPrefs.GetFloat("Sec" + (i + 1));
             }
 
-            TextTimers[i].text = "TIME: " + hour + ":" + minut + ":" + seconds;
+            TextTimers[i].text = "TIME: " + hour + ":" + minutes + ":" + seconds;
             TextAttemps[i].text = "ATTEMPTS: " + PlayerPrefs.GetInt("Coun" + (i + 1));
 
             if (PlayerPrefs.GetInt("End" + (i + 1)) == 1)
